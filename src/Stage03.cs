@@ -209,8 +209,8 @@ public class Stage03 : BaseGameManager
 	{
 		AudioController.Play("lock_open");
 		EventLock(ToolBarType.All);
-		// The flag is passed to GetBool here.
-		Session.GetBool("st3_lockrelease",true);
+		// Opens the way for OnStairsDoor_1F_2F below.
+		Session.SetBool("st3_lockrelease",true);
 		
 		yield return CoroutineCommon.Wait(0.5f);
 		OnBgUpClose();
