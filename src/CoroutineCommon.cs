@@ -76,6 +76,7 @@ public static class CameraFade
 				GameObject obj = new GameObject("CameraFade");
 				Object.DontDestroyOnLoad(obj);
 				cover = obj.AddComponent<SpriteRenderer>();
+				cover.enabled = false;
 			}
 			return cover;
 		}

@@ -98,7 +98,7 @@ namespace UnityEngine
 		public Vector3 position
 		{
 			get { return pos; }
-			set { pos = value; Runtime.Settle(this, "position", () => "moved to " + pos); }
+			set { pos = value; Runtime.Settle(this, "position", "moved to " + pos); }
 		}
 
 		public Quaternion localRotation
@@ -158,7 +158,7 @@ namespace UnityEngine
 		public Color color
 		{
 			get { return tint; }
-			set { tint = value; Runtime.Settle(this, "color", () => "colour " + tint); }
+			set { tint = value; Runtime.Settle(this, "color", "colour " + tint); }
 		}
 
 		public Sprite sprite

@@ -73,7 +73,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly HashSet<Component> awoken = new HashSet<Component>(), started = new HashSet<Component>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-		static readonly Dictionary<(Object, string), (Func<string> text, int frame)> settling = new Dictionary<(Object, string), (Func<string>, int)>();
+		static readonly Dictionary<(Object, string), (string text, int frame)> settling = new Dictionary<(Object, string), (string, int)>();
 		static readonly Dictionary<(Object, string), string> settled = new Dictionary<(Object, string), string>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static string loading;
@@ -154,9 +154,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>For values that change frame by frame: printed once they have stopped changing.</summary>
-		internal static void Settle(Object target, string property, Func<string> text)
+		internal static void Settle(Object target, string property, string text)
 		{
-			if (!building) settling[(target, property)] = (text, frame);
+			(Object, string) key = (target, property);
+			bool same = settling.TryGetValue(key, out var pending) ? pending.text == text : settled.TryGetValue(key, out string old) && old == text;
+			if (!building && !same) settling[key] = (text, frame);
 		}
 
 		/// <summary>One frame: a pending scene load, Awake/Start, Update, coroutines, settled values.</summary>
@@ -178,10 +180,9 @@ namespace UnityEngine
 			foreach (var entry in settling.Where(e => e.Value.frame < frame).ToList())
 			{
 				settling.Remove(entry.Key);
-				string text = entry.Value.text();
-				if (settled.TryGetValue(entry.Key, out string old) && old == text) continue;
-				settled[entry.Key] = text;
-				Print(entry.Key.Item1.name, text);
+				if (settled.TryGetValue(entry.Key, out string old) && old == entry.Value.text) continue;
+				settled[entry.Key] = entry.Value.text;
+				Print(entry.Key.Item1.name, entry.Value.text);
 			}
 			Time.time += FrameTime;
 			frame++;
