@@ -37,11 +37,13 @@ static class Game
 		}
 	}
 
-	/// <summary>What came back after the tap typed as line.</summary>
-	public static string After(string output, string line)
+	/// <summary>What came back to the first line typed as line, up to the next line typed.</summary>
+	public static string Reply(string output, string line)
 	{
-		int at = output.LastIndexOf("> " + line + "\n", StringComparison.Ordinal);
+		int at = output.IndexOf("> " + line + "\n", StringComparison.Ordinal);
 		Assert.True(at >= 0, "no tap: " + line);
-		return output.Substring(at + line.Length + 3);
+		at += line.Length + 3;
+		int end = output.IndexOf("> ", at, StringComparison.Ordinal);
+		return output.Substring(at, (end < 0 ? output.Length : end) - at);
 	}
 }
