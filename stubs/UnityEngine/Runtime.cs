@@ -73,7 +73,8 @@ namespace UnityEngine
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly HashSet<Component> awoken = new HashSet<Component>(), started = new HashSet<Component>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-		static readonly Dictionary<(Object, string), (string text, int frame)> settling = new Dictionary<(Object, string), (string, int)>();
+		static readonly Dictionary<(Object, string), string> moving = new Dictionary<(Object, string), string>();
+		static readonly Dictionary<(Object, string), string> lastframe = new Dictionary<(Object, string), string>();
 		static readonly Dictionary<(Object, string), string> settled = new Dictionary<(Object, string), string>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static string loading;
@@ -153,12 +154,11 @@ namespace UnityEngine
 			lastprint = Time.time;
 		}
 
-		/// <summary>For values that change frame by frame: printed once they have stopped changing.</summary>
+		/// <summary>For values that change frame by frame: printed once they are the same at the end
+		/// of two frames in a row.</summary>
 		internal static void Settle(Object target, string property, string text)
 		{
-			(Object, string) key = (target, property);
-			bool same = settling.TryGetValue(key, out var pending) ? pending.text == text : settled.TryGetValue(key, out string old) && old == text;
-			if (!building && !same) settling[key] = (text, frame);
+			if (!building) moving[(target, property)] = text;
 		}
 
 		/// <summary>One frame: a pending scene load, Awake/Start, Update, coroutines, settled values.</summary>
@@ -177,12 +177,17 @@ namespace UnityEngine
 			foreach (Coroutine routine in routines.ToArray())
 				if (routine.startframe != frame) routine.Step();
 			routines.RemoveAll(r => r.IsDone);
-			foreach (var entry in settling.Where(e => e.Value.frame < frame).ToList())
+			foreach (var entry in moving.ToList())
 			{
-				settling.Remove(entry.Key);
-				if (settled.TryGetValue(entry.Key, out string old) && old == entry.Value.text) continue;
-				settled[entry.Key] = entry.Value.text;
-				Print(entry.Key.Item1.name, entry.Value.text);
+				if (!lastframe.TryGetValue(entry.Key, out string last) || last != entry.Value)
+				{
+					lastframe[entry.Key] = entry.Value;
+					continue;
+				}
+				moving.Remove(entry.Key);
+				if (settled.TryGetValue(entry.Key, out string old) && old == entry.Value) continue;
+				settled[entry.Key] = entry.Value;
+				Print(entry.Key.Item1.name, entry.Value);
 			}
 			Time.time += FrameTime;
 			frame++;
