@@ -27,8 +27,12 @@ static class Program
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Console.WriteLine("> " + line);
 			// Taps joined by ';' land in the same frame.
-			foreach (string tap in line.Split(';'))
-				Tap(tap.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+			foreach (string tap in line.Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+			{
+				// As in Unity, an exception in a handler is logged and the game goes on.
+				try { Tap(tap.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+				catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+			}
 			// Until only the player can move the game on.
 			Runtime.RunUntilQuiet();
 		}

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's object model (UnityEngine): not Unity, a plain replacement with
 // only the members this project calls, so the game's scripts run in a console. See README.md.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -86,7 +85,7 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		readonly List<Transform> children = new List<Transform>();
 		Transform parentTransform;
@@ -119,7 +118,6 @@ namespace UnityEngine
 		}
 
 		public Transform Find(string childName) { return children.Find(c => c.name == childName); }
-		public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
 	}
 
 	public class Behaviour : Component
@@ -129,7 +127,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.Run(this, routine); }
+		public Coroutine StartCoroutine(System.Collections.IEnumerator routine) { return Runtime.Run(this, routine); }
 	}
 
 	public class Renderer : Component

@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -66,7 +65,6 @@ namespace UnityEngine
 	public static class Runtime
 	{
 		public const float FrameTime = 0.05f;
-		public static TextWriter Out = Console.Out;
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly HashSet<Object> kept = new HashSet<Object>();
@@ -150,7 +148,7 @@ namespace UnityEngine
 		internal static void Write(string line)
 		{
 			if (building) return;
-			Out.WriteLine(line);
+			Console.WriteLine(line);
 			lastprint = Time.time;
 		}
 
