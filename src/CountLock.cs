@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 public class CountLock : MonoBehaviour {
 
-  [SerializeField]
-  private List<EscapeSystem.BgObjEvent> buttons;
   /// <summary>
   /// The colour code of each button.
   /// </summary>
