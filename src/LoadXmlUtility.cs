@@ -29,7 +29,6 @@ public static class LoadXmlUtility
 				texts[BookKey((string)book.Attribute("name"), (string)line.Attribute("tag"))] = line.Value;
 			}
 		}
-		yield return null;
 	}
 
 	public static string GetText(string book, string tag)

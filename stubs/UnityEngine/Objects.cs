@@ -219,7 +219,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public readonly List<AnimationClip> clips = new List<AnimationClip>();
-		internal Coroutine playing;
 
 		public void Play(string stateName) { Runtime.PlayClip(this, clips.Find(c => c.name == stateName), stateName); }
 	}
@@ -227,7 +226,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		internal Coroutine playing;
 
 		public bool Play() { Runtime.PlayClip(this, clip, clip == null ? "" : clip.name); return clip != null; }
 	}

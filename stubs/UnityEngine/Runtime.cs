@@ -70,6 +70,7 @@ namespace UnityEngine
 		static readonly HashSet<Object> kept = new HashSet<Object>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly HashSet<Component> awoken = new HashSet<Component>(), started = new HashSet<Component>();
+		static readonly Dictionary<Behaviour, Coroutine> playing = new Dictionary<Behaviour, Coroutine>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly Dictionary<(Object, string), string> moving = new Dictionary<(Object, string), string>();
 		static readonly Dictionary<(Object, string), string> lastframe = new Dictionary<(Object, string), string>();
@@ -118,10 +119,8 @@ namespace UnityEngine
 		internal static void PlayClip(Behaviour player, AnimationClip clip, string state)
 		{
 			Print(player.name, "plays " + state);
-			Coroutine old = player is Animator a ? a.playing : ((Animation)player).playing;
-			if (old != null) old.stack.Clear();
-			Coroutine playing = clip == null ? null : Run(player, IClip(player, clip));
-			if (player is Animator animator) animator.playing = playing; else ((Animation)player).playing = playing;
+			if (playing.TryGetValue(player, out Coroutine old) && old != null) old.stack.Clear();
+			playing[player] = clip == null ? null : Run(player, IClip(player, clip));
 		}
 
 		static IEnumerator IClip(Behaviour player, AnimationClip clip)
