@@ -72,6 +72,8 @@ public class Stage02 : BaseGameManager
     IEnumerator IClear()
     {
 		IsCleared = true;
+		// Input is locked at once, so a second tap on the stairs can't start the clear again.
+		EventLock(true, true);
 		EventLock(ToolBarType.All);
 		yield return CoroutineCommon.Wait(0.5F);
 		AllBgUpClose();

@@ -375,6 +375,8 @@ public class Stage06 : BaseGameManager
 
     private IEnumerator IOnDoorOpen()
     {
+        // Input is locked at once, so a second tap can't start the door sequence again.
+        EventLock(true, true);
         AudioController.Play("lock_open");
         // Saved before the wait so the unlocked door stays unlocked.
         Session.SetBool("st6_lockrelease", true);

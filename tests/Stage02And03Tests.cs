@@ -6,12 +6,14 @@ public class Stage02And03Tests
 	public void Stage02PlayedThroughToTheClear()
 	{
 		string output = Game.Play("Stage02", "OnClose", "OnGetKey", "OnUseKey", "OnMoveUnderpassDoor", "OnGetHandle", "OnHandle",
-			"OnButtonKey 0", "OnButtonKey 1", "OnHandle", "OnClose", "OnMoveStairs_1F_2F", "OnClose");
+			"OnButtonKey 0", "OnButtonKey 1", "OnHandle", "OnClose", "OnMoveStairs_1F_2F;OnMoveStairs_1F_2F", "OnClose");
 		Game.InOrder(output, "> OnUseKey", "floordoors[0]: hidden", "floordoors[1]: shown", "bg_floordoor: drawn", "sound: door",
 			"> OnMoveUnderpassDoor", "地下水路: shown", "> OnHandle", "uphandles[0]: drawn",
 			"> OnHandle", "sound: st_2_handle", "handle_anima: plays turn", "sound: lock_open", "Camera: plays left_right_loop",
 			"bgstatues[0]: moved to", "時計塔 入り口: shown", "Camera: plays wait", "bgstatues[1]: moved to",
 			"TextWindow: text \"階段が出来た。\"", "> OnMoveStairs_1F_2F", "TextWindow: text \"ステージ2 クリア！\"", "> OnClose", "clear screen: shown");
+		// A second tap on the stairs starts no second clear.
+		Assert.Equal(2, output.Split("sound: clear\n").Length);
 	}
 
 	[Fact]

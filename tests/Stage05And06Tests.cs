@@ -40,12 +40,14 @@ public class Stage05And06Tests
 	public void Stage06PlayedThroughToTheClear()
 	{
 		string output = Game.Play("Stage06", "OnClose", "OnGetGear", "OnGetParts_1", "OnGetParts_2", "UnionParts", "OnToy", "OnUseGear", "OnStairs", "OnClose",
-			"OnToggle 0;OnToggle 3;OnToggle 5", "OnGetKey", "OnDoorOpen", "OnClose");
+			"OnToggle 0;OnToggle 3;OnToggle 5", "OnGetKey", "OnDoorOpen;OnDoorOpen", "OnClose");
 		Game.InOrder(output, "> UnionParts", "item_slot[1]: sprite item_st_6_toy_03", "おもちゃ: shown", "> OnToy", "表: hidden", "裏: shown",
 			"> OnUseGear", "ゼンマイ: drawn", "おもちゃ: plays wind", "表: shown", "裏: hidden", "ライト: shown",
 			"> OnStairs", "bgtoys[0]: drawn", "bgtoys_light[1]: drawn", "bglights[0]: drawn", "up_treeshadow: drawn", "TextWindow: text \"オモチャの光が鏡に当たった。\"",
 			"> OnToggle", "mirrorlock: plays open", "up_treeshadow: not drawn", "bgmirror: drawn",
 			"> OnDoorOpen", "sound: lock_open", "bgdoors_2f_3f[1]: shown", "TextWindow: text \"ステージ6 クリア！\"", "> OnClose", "clear screen: shown");
+		// A second tap on the door does not shut it again.
+		Assert.DoesNotContain("bgdoors_2f_3f[1]: hidden", Game.Reply(output, "OnDoorOpen;OnDoorOpen"));
 		// Both parts leave the bar and one toy takes their place.
 		Game.InOrder(Game.Reply(output, "UnionParts"), "item_slot[1]: sprite none", "item_slot[2]: not drawn", "item_slot[1]: sprite item_st_6_toy_03", "item_slot[1]: drawn");
 	}
