@@ -50,6 +50,11 @@ static class Program
 			InputEventTrigger.BgTapPoint = new Vector3(Number(words[1]), Number(words[2]), 0);
 			return;
 		}
+		if (words[0] == "pause" || words[0] == "resume")
+		{
+			Runtime.Pause(words[0] == "pause");
+			return;
+		}
 		string[] args = words.Skip(1).ToArray();
 		BaseGameManager manager = UnityEngine.Object.FindObjectOfType<BaseGameManager>();
 		foreach (Component target in UnityEngine.Object.FindObjectsOfType<Component>().OrderBy(c => c is BaseGameManager ? 0 : 1))

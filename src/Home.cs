@@ -129,6 +129,13 @@ public class Home : MonoBehaviour {
         Application.OpenURL(urlParam);
     }
 
+    // Coming back from the other-escape page lets game start and stage select work again.
+    private void OnApplicationPause(bool pause) {
+        if (!pause) {
+            isotherescape = false;
+        }
+    }
+
     IEnumerator IOnButton(string scenename, bool isstart = false) {
         if (Singleton<AdManager>.Instance != null) {
             if (AdManager.IsAd) {

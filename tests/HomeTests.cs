@@ -18,6 +18,9 @@ public class HomeTests
 		string reply = Game.Reply(Game.Play("Home", "OnGameStart;OnGameStart"), "OnGameStart;OnGameStart");
 		Game.InOrder(reply, "ad: banner all hidden", "sound: music stopped", "sound: gone", "CameraFade: drawn", "scene: OP loaded");
 		Assert.Equal(2, reply.Split("sound: gone").Length);
+		// The other-escape link holds game start until the player comes back to the app.
+		string output = Game.Play("Home", "OnOtherEscape", "OnGameStart", "pause", "resume", "OnGameStart");
+		Game.InOrder(output, "> OnOtherEscape", "> OnGameStart\n> pause\n> resume\n> OnGameStart\n", "scene: OP loaded");
 	}
 
 	[Fact]

@@ -129,17 +129,25 @@ namespace UnityEngine
 			if (!string.IsNullOrEmpty(clip.functionName)) player.gameObject.SendMessage(clip.functionName);
 		}
 
-		/// <summary>Calls a parameterless method by name, whatever its access, as Unity calls messages.</summary>
-		internal static object Call(Component target, string methodName)
+		/// <summary>Calls a method by name, whatever its access, as Unity calls messages.</summary>
+		internal static object Call(Component target, string methodName, params object[] args)
 		{
 			Type type = target.GetType();
 			if (!methods.TryGetValue((type, methodName), out MethodInfo method))
 			{
 				for (Type t = type; t != null && method == null; t = t.BaseType)
-					method = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+					method = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Array.ConvertAll(args, a => a.GetType()), null);
 				methods[(type, methodName)] = method;
 			}
-			return method == null ? null : method.Invoke(target, null);
+			return method == null ? null : method.Invoke(target, args);
+		}
+
+		/// <summary>The app leaves the screen (true) or comes back (false): OnApplicationPause on
+		/// every active script.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour script in Find<MonoBehaviour>())
+				if (script.gameObject.activeInHierarchy) Call(script, "OnApplicationPause", paused);
 		}
 
 		internal static void Print(string who, string what) { Write(who + ": " + what); }
