@@ -60,6 +60,7 @@ public class Home : MonoBehaviour {
             };
             actpackage.LoadUniWebView();
         } else {
+            AdShow();
             TitleShow();
         }
     }

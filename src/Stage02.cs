@@ -131,6 +131,7 @@ public class Stage02 : BaseGameManager
             GetTextWindow.OnClose();
         }
         GetItem.ItemUsed(new string[] { "鍵" });
+        GetUpScreen.RemoveUpObj(new string[] { "鍵" });
 		// Set before the door switch, since OnFloorDoorSwitch refuses to open up to stage 2
 		// without this flag.
 		Session.SetBool("st2_key_use", true);
