@@ -125,9 +125,7 @@ public class Home : MonoBehaviour {
 
     public void OnOtherEscape() {
         isotherescape = true;
-        string urlParam = string.Empty;
-        urlParam = "https://apps.example/other-escape";
-        Application.OpenURL(urlParam);
+        Application.OpenURL("https://apps.example/other-escape");
     }
 
     // Coming back from the other-escape page lets game start and stage select work again.

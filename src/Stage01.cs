@@ -199,10 +199,9 @@ public class Stage01 : BaseGameManager
 		/// </summary>
 		public Item()
 		{
-			List<ItemInfo> infos = new List<ItemInfo>();
-			infos.Add(new ItemInfo("item_st_1_jewelry_a", "丸い石"));
-			infos.Add(new ItemInfo("item_st_1_jewelry_b", "月の石"));
-			this.stone_infos = infos;
+			stone_infos = new List<ItemInfo>();
+			stone_infos.Add(new ItemInfo("item_st_1_jewelry_a", "丸い石"));
+			stone_infos.Add(new ItemInfo("item_st_1_jewelry_b", "月の石"));
 		}
 	}
 	#endregion

@@ -73,12 +73,12 @@ public class Text3DLock : MonoBehaviour {
     public void OnTextMesh(int index)
     {
         AudioController.Play("lock_btn");
-        int tapcount_ = tapcounts[index];
+        int tapcount = tapcounts[index];
         // Wraps to 0 after the last label: with 3 labels a button shows 1, 2, 0, 1. The first tap
         // shows labels[1], because the count starts at 0 while the mesh keeps its own text.
-        tapcount_ = tapcount_ >= labels.Count-1 ? 0 : tapcount_ +1;
-        textmeshs[index].text = labels[tapcount_];
-        tapcounts[index] = tapcount_;
+        tapcount = tapcount >= labels.Count-1 ? 0 : tapcount +1;
+        textmeshs[index].text = labels[tapcount];
+        tapcounts[index] = tapcount;
         inputs[index] = textmeshs[index].text;
 
         if (OnPushedKeyCheck != null)
