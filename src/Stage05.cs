@@ -345,30 +345,30 @@ public class Stage05 : BaseGameManager
 
         // Half the sprite's size, e.g. a 10-wide sprite gives 5. Used so the sprite's edges, not
         // its centre, stay past the range edges.
-        float lefttopx = upnightsky.GetSpriteRenderer.bounds.size.x / 2;
-        float lefttopy = upnightsky.GetSpriteRenderer.bounds.size.y / 2;
+        float halfwidth = upnightsky.GetSpriteRenderer.bounds.size.x / 2;
+        float halfheight = upnightsky.GetSpriteRenderer.bounds.size.y / 2;
 
         Vector3 min = skyrange.bounds.min;
         Vector3 max = skyrange.bounds.max;
 
         // Snaps the sprite back whenever one of its edges would come inside skyrange, so the sky
         // always covers the viewing area.
-        if (upnightsky.Position.x - lefttopx >= min.x)
+        if (upnightsky.Position.x - halfwidth >= min.x)
         {
-            newpos.x = min.x + lefttopx;
+            newpos.x = min.x + halfwidth;
         }
-        else if (upnightsky.Position.x + lefttopx <= max.x)
+        else if (upnightsky.Position.x + halfwidth <= max.x)
         {
-            newpos.x = max.x - lefttopx;
+            newpos.x = max.x - halfwidth;
         }
 
-        if (upnightsky.Position.y - lefttopy >= min.y)
+        if (upnightsky.Position.y - halfheight >= min.y)
         {
-            newpos.y = min.y + lefttopy;
+            newpos.y = min.y + halfheight;
         }
-        else if (upnightsky.Position.y + lefttopy <= max.y)
+        else if (upnightsky.Position.y + halfheight <= max.y)
         {
-            newpos.y = max.y - lefttopy;
+            newpos.y = max.y - halfheight;
         }
 
         upnightsky.Position = newpos;
