@@ -63,8 +63,7 @@ public class Stage01 : BaseGameManager
     }
 
     /// <summary>
-    /// EventLock is called again after each wait, which appears to keep input locked through each
-    /// step.
+    /// EventLock is called again after each wait, to keep input locked through each step.
     /// </summary>
     IEnumerator IClear()
     {

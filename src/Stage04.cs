@@ -234,7 +234,7 @@ public class Stage04 : BaseGameManager
     }
 
     /// <summary>
-    /// Called at the end of the crank animation, not from code shown here.
+    /// Called at the end of the crank animation.
     /// </summary>
     public void CrankAnimaFinish()
     {

@@ -206,7 +206,7 @@ public class StageBehavior : MonoBehaviour
 	#region ガラス張り A 2F
 	public void OnMove2F()
 	{
-		// Entry 0 appears to be the closed door, so the move happens only while it is hidden.
+		// Entry 0 is the closed door, so the move happens only while it is hidden.
 		if(bgdoors_1f_2f[0].IsActive == false)
 			BgMove("2F", "ガラス張りの部屋 A");
 	}
